@@ -182,7 +182,8 @@ namespace DCTFWebFilesRename
                         }
                         else
                         {
-                            File.Move(arquivo, NOVO_NOME_, true);
+                            File.Delete(NOVO_NOME_);
+                            File.Move(arquivo, NOVO_NOME_);
                         }
                         Thread.Sleep(50);
                     }
