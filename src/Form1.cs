@@ -137,7 +137,7 @@ namespace DCTFWebFilesRename
                     // Depends on the first 'x' in the full path being the one in "xmldctf". With
                     // "C:\in\12345678000190xmldctf123.zip", the ID is "12345678000190" and the
                     // suffix is "dctf123.zip".
-                    string[] dadosDoNomArquivo = arquivo.ToString().Split('x')[0].Split('\\');
+                    string[] dadosDoNomArquivo = arquivo.ToString().Split('x')[0].Split(Path.DirectorySeparatorChar);
                     // The suffix keeps the ".zip" extension, so the new name needs no extension
                     // added.
                     string dataArquivo = arquivo.ToString().Split('x')[1].Replace("ml", "");

@@ -51,6 +51,76 @@ public class Form1Tests : IDisposable
         Assert.Equal(cfg, File.ReadAllText("caminho.cfg"));
     }
 
+    // Makes a database from stubs/empresas.sql, as the README does, with the given rows.
+    private static string CriarBanco(string linhas)
+    {
+        string banco = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".fdb");
+        string sql = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "empresas.sql");
+        var isql = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("isql-fb", "-q -user SYSDBA -password masterkey")
+        {
+            UseShellExecute = false,
+            RedirectStandardInput = true
+        });
+        using (var entrada = new StreamWriter(isql.StandardInput.BaseStream, new System.Text.UTF8Encoding(false)))
+        {
+            entrada.Write($"CREATE DATABASE 'localhost:{banco}';\nINPUT '{sql}';\n{linhas}\nCOMMIT;");
+        }
+        isql.WaitForExit();
+        Assert.Equal(0, isql.ExitCode);
+        return banco;
+    }
+
+    // Starts the form on this test's folder and clicks Processar.
+    private void Processar(string caminhoBancoDados, bool manterArquivoOriginal)
+    {
+        File.WriteAllText("caminho.cfg", $"caminhoInicial={pasta}\ncaminhoBancoDados={caminhoBancoDados}");
+        using (AceitarDialogos())
+        using (var form = new Form1())
+        {
+            form.Show();
+            form.manterArquivoOriginal.Checked = manterArquivoOriginal;
+            form.Controls.OfType<Button>().Single().PerformClick();
+        }
+        // Takes the quit that Form1's Application.Exit posted, lest it end the next test's dialog.
+        Application.DoEvents();
+    }
+
+    private string[] Zips(params string[] nomes)
+    {
+        foreach (string nome in nomes)
+            File.WriteAllText(Path.Combine(pasta, nome), nome);
+        return nomes;
+    }
+
+    private string[] Arquivos() => Directory.GetFiles(pasta, "*.zip").Select(Path.GetFileName).OrderBy(n => n).ToArray();
+
+    private const string Empresa = "INSERT INTO TABEMPRESAS VALUES (1); " +
+        "INSERT INTO TABFILIAL (CODIGO, CODIGOEMPRESA, NOME, CNPJ) VALUES (1, 1, 'São João & Cia. Ltda', '12345678000190');";
+
+    [Fact]
+    public void ProcessarRenamesEachFileByItsCompany()
+    {
+        Zips("12345678000190xmldctf202401.zip", "99999999000199xmldctf202402.zip");
+        Processar("localhost|3050|" + CriarBanco(Empresa), false);
+        Assert.Equal(new[] { "12345678000190_Sao_Joao___Cia__Ltda_dctf202401.zip", "99999999000199_NAO_ENCONTRADO_dctf202402.zip" }, Arquivos());
+    }
+
+    [Fact]
+    public void ProcessarKeepsTheOriginalsWhenTicked()
+    {
+        string[] originais = Zips("12345678000190xmldctf202401.zip");
+        Processar("localhost|3050|" + CriarBanco(Empresa), true);
+        Assert.Equal(new[] { "12345678000190_Sao_Joao___Cia__Ltda_dctf202401.zip", originais[0] }, Arquivos());
+    }
+
+    [Fact]
+    public void ProcessarLeavesTheFilesWhenTheDatabaseCannotBeReached()
+    {
+        string[] originais = Zips("12345678000190xmldctf202401.zip", "99999999000199xmldctf202402.zip");
+        Processar("localhost|3050|" + Path.Combine(pasta, "nenhum.fdb"), false);
+        Assert.Equal(originais, Arquivos());
+    }
+
     [Fact]
     public void SubstituirAcentosECaracteresEspeciais()
     {
