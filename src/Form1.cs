@@ -237,8 +237,7 @@ namespace DCTFWebFilesRename
             }
             else
             {
-                // The '-' forms are read from the value loaded at startup, not from the argument.
-                var banco = caminhoBancoDados.Split('-');
+                var banco = caminhoBD.Split('-');
                 var aux = caminhoBD.Split('/');
                 // For "localhost/3055:c:\bd\X.FDB": the port is "3055" (the text before ':'), and
                 // the database is rebuilt as "c:" plus the rest, giving "c:\bd\X.FDB".

@@ -122,6 +122,26 @@ public class Form1Tests : IDisposable
     }
 
     [Fact]
+    public void ConexaoBancoDadosReadsEachPathForm()
+    {
+        var formas = new[]
+        {
+            (@"srv/3051|C:\bd\X.FDB", "srv", "3051", @"C:\bd\X.FDB"),
+            (@"srv||C:\bd\X.FDB", "srv", "3050", @"C:\bd\X.FDB"),
+            (@"localhost/3055:c:\bd\X.FDB", "localhost", "3055", @"c:\bd\X.FDB"),
+            (@"srv/3052-C:\bd\X.FDB", "srv", "3052", @"C:\bd\X.FDB"),
+            (@"srv-C:\bd\X.FDB", "srv", "3050", @"C:\bd\X.FDB"),
+            ("srv/3053-/var/db/X.FDB", "srv", "3053", "/var/db/X.FDB"),
+        };
+        foreach (var (caminho, servidor, porta, arquivo) in formas)
+        {
+            var form = new Form1();
+            form.conexaoBancoDados(caminho);
+            Assert.Contains($"Database={arquivo};DataSource={servidor};Port={porta};", form.Connection.ConnectionString);
+        }
+    }
+
+    [Fact]
     public void SubstituirAcentosECaracteresEspeciais()
     {
         Assert.Equal("Sao Joao _ Cia_ 12", Form1.SubstituirAcentosECaracteresEspeciais("São João & Cia. 12"));
