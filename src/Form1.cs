@@ -134,13 +134,13 @@ namespace DCTFWebFilesRename
                     // each file.
                     Application.DoEvents();
 
-                    // Depends on the first 'x' in the full path being the one in "xmldctf". With
+                    // Depends on the first 'x' in the file's name being the one in "xmldctf". With
                     // "C:\in\12345678000190xmldctf123.zip", the ID is "12345678000190" and the
                     // suffix is "dctf123.zip".
-                    string[] dadosDoNomArquivo = arquivo.ToString().Split('x')[0].Split(Path.DirectorySeparatorChar);
+                    string[] dadosDoNomArquivo = Path.GetFileName(arquivo).Split('x')[0].Split(Path.DirectorySeparatorChar);
                     // The suffix keeps the ".zip" extension, so the new name needs no extension
                     // added.
-                    string dataArquivo = arquivo.ToString().Split('x')[1].Replace("ml", "");
+                    string dataArquivo = Path.GetFileName(arquivo).Split('x')[1].Replace("ml", "");
 
                     string cnpj = dadosDoNomArquivo[dadosDoNomArquivo.Length - 1];
 

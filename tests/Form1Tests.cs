@@ -5,9 +5,9 @@ using DCTFWebFilesRename;
 
 public class Form1Tests : IDisposable
 {
-    // Each test works in a folder of its own, where Form1 also keeps caminho.cfg. The path has no
-    // 'x', since Form1 takes the first 'x' in a file's path for the one in "xmldctf".
-    private readonly string pasta = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+    // Each test works in a folder of its own, where Form1 also keeps caminho.cfg. Its name has an
+    // 'x', which Form1 must not take for the one in "xmldctf".
+    private readonly string pasta = Path.Combine(Path.GetTempPath(), "Exports" + Guid.NewGuid().ToString("N"));
 
     public Form1Tests()
     {
