@@ -281,7 +281,7 @@ namespace DCTFWebFilesRename
                             porta = result[1];
                         }
                     }
-                    else if (aux[0].Contains('-'))
+                    else if (aux[0].Contains('-') && !aux[1].Contains(':'))
                     {
                         datBase = aux[0].Split('-')[0];
                     }

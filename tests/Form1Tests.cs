@@ -129,6 +129,7 @@ public class Form1Tests : IDisposable
             (@"srv/3051|C:\bd\X.FDB", "srv", "3051", @"C:\bd\X.FDB"),
             (@"srv||C:\bd\X.FDB", "srv", "3050", @"C:\bd\X.FDB"),
             (@"localhost/3055:c:\bd\X.FDB", "localhost", "3055", @"c:\bd\X.FDB"),
+            (@"meu-servidor/3054:C:\bd\X.FDB", "meu-servidor", "3054", @"C:\bd\X.FDB"),
             (@"srv/3052-C:\bd\X.FDB", "srv", "3052", @"C:\bd\X.FDB"),
             (@"srv-C:\bd\X.FDB", "srv", "3050", @"C:\bd\X.FDB"),
             ("srv/3053-/var/db/X.FDB", "srv", "3053", "/var/db/X.FDB"),
