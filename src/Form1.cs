@@ -292,7 +292,7 @@ namespace DCTFWebFilesRename
                     else
                     {
                         var aux2 = aux[1].Split(':');
-                        datBase = aux2[1] + ":" + aux2[2];
+                        datBase = string.Join(":", aux2.Skip(1));
                     }
 
                     if (dataSource.Length == 0)
