@@ -124,6 +124,7 @@ namespace DCTFWebFilesRename
                 {
                     MessageBox.Show("Nenhum arquivo localizado!");
                     Application.Exit();
+                    return;
                 }
 
                 int renomeados = 0;
