@@ -29,7 +29,7 @@ namespace DCTFWebFilesRename
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
-            this.staus = new System.Windows.Forms.Label();
+            this.status = new System.Windows.Forms.Label();
             this.button1 = new System.Windows.Forms.Button();
             this.label1 = new System.Windows.Forms.Label();
             this.caminhoBD = new System.Windows.Forms.TextBox();
@@ -37,15 +37,15 @@ namespace DCTFWebFilesRename
             this.label2 = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 
-            // staus
+            // status
             // 
-            this.staus.Font = new System.Drawing.Font("Tahoma", 12F);
-            this.staus.Location = new System.Drawing.Point(2, 20);
-            this.staus.Name = "staus";
-            this.staus.Size = new System.Drawing.Size(564, 46);
-            this.staus.TabIndex = 0;
-            this.staus.Text = "Aguarde...";
-            this.staus.TextAlign = System.Drawing.ContentAlignment.TopCenter;
+            this.status.Font = new System.Drawing.Font("Tahoma", 12F);
+            this.status.Location = new System.Drawing.Point(2, 20);
+            this.status.Name = "status";
+            this.status.Size = new System.Drawing.Size(564, 46);
+            this.status.TabIndex = 0;
+            this.status.Text = "Aguarde...";
+            this.status.TextAlign = System.Drawing.ContentAlignment.TopCenter;
             // 
             // button1
             // 
@@ -102,7 +102,7 @@ namespace DCTFWebFilesRename
             this.Controls.Add(this.caminhoBD);
             this.Controls.Add(this.label1);
             this.Controls.Add(this.button1);
-            this.Controls.Add(this.staus);
+            this.Controls.Add(this.status);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Icon = ((System.Drawing.Icon)(resources.GetObject("$this.Icon")));
             this.MaximizeBox = false;
@@ -119,7 +119,7 @@ namespace DCTFWebFilesRename
 
         #endregion
 
-        public Label staus;
+        public Label status;
         private Button button1;
         private Label label1;
         public TextBox caminhoBD;

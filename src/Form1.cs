@@ -74,7 +74,7 @@ namespace DCTFWebFilesRename
                             Application.Exit();
                         }
 
-                        staus.Text = "Caminho Selecionado: " + selectedFolder;
+                        status.Text = "Caminho Selecionado: " + selectedFolder;
                         caminhoBD.Text = caminhoBancoDados;
 
                         caminhoInicial = selectedFolder;
@@ -130,7 +130,7 @@ namespace DCTFWebFilesRename
                 int renomeados = 0;
                 foreach (var arquivo in arquivos)
                 {
-                    staus.Text =arquivo.ToString();
+                    status.Text =arquivo.ToString();
                     // Processing runs on the UI thread, so this lets the status label repaint for
                     // each file.
                     Application.DoEvents();

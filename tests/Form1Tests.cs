@@ -45,7 +45,7 @@ public class Form1Tests : IDisposable
         using (var form = new Form1())
         {
             form.Show();
-            Assert.Equal("Caminho Selecionado: " + zips, form.staus.Text);
+            Assert.Equal("Caminho Selecionado: " + zips, form.status.Text);
             Assert.Equal("localhost|3050|/bd/X.FDB", form.caminhoBD.Text);
         }
         Assert.Equal(cfg, File.ReadAllText("caminho.cfg"));
