@@ -11,7 +11,7 @@ namespace DCTFWebFilesRename
         /// </summary>
         public Database Connection { get; set; }
 
-        public string txtCaminho = "";
+        public string caminhoSelecionado = "";
         public string arquivoCfg = "caminho.cfg";
 
         public string caminhoInicial = string.Empty;
@@ -65,8 +65,8 @@ namespace DCTFWebFilesRename
                     if (folderDialog.ShowDialog() == DialogResult.OK)
                     {
                         string selectedFolder = folderDialog.SelectedPath;
-                        txtCaminho = selectedFolder;
-                        File.WriteAllText(arquivoCfg, txtCaminho);
+                        caminhoSelecionado = selectedFolder;
+                        File.WriteAllText(arquivoCfg, caminhoSelecionado);
 
                         if (string.IsNullOrEmpty(selectedFolder))
                         {
@@ -138,12 +138,12 @@ namespace DCTFWebFilesRename
                     // Depends on the first 'x' in the file's name being the one in "xmldctf". With
                     // "C:\in\12345678000190xmldctf123.zip", the ID is "12345678000190" and the
                     // suffix is "dctf123.zip".
-                    string[] dadosDoNomArquivo = Path.GetFileName(arquivo).Split('x')[0].Split(Path.DirectorySeparatorChar);
+                    string[] dadosDoNomeArquivo = Path.GetFileName(arquivo).Split('x')[0].Split(Path.DirectorySeparatorChar);
                     // The suffix keeps the ".zip" extension, so the new name needs no extension
                     // added.
                     string dataArquivo = Path.GetFileName(arquivo).Split('x')[1].Replace("ml", "");
 
-                    string cnpj = dadosDoNomArquivo[dadosDoNomArquivo.Length - 1];
+                    string cnpj = dadosDoNomeArquivo[dadosDoNomeArquivo.Length - 1];
 
 
                     if (!string.IsNullOrEmpty(cnpj))
@@ -170,7 +170,7 @@ namespace DCTFWebFilesRename
                         // Spaces are replaced here because the sanitizer keeps whitespace.
                         descricaoEmpresa = descricaoEmpresa.Replace(" ", "_");
 
-                        string NOVO_NOME_ = Path.Combine(caminhoInicial, cnpj + "_"+descricaoEmpresa+ "_" + dataArquivo);
+                        string novoNome = Path.Combine(caminhoInicial, cnpj + "_"+descricaoEmpresa+ "_" + dataArquivo);
 
                         renomeados = renomeados + 1;
 
@@ -179,12 +179,12 @@ namespace DCTFWebFilesRename
                         {
                             // Overwrites an existing target. Files that map to the same name keep
                             // only the last one.
-                            File.Copy(arquivo, NOVO_NOME_, true);
+                            File.Copy(arquivo, novoNome, true);
                         }
                         else
                         {
-                            File.Delete(NOVO_NOME_);
-                            File.Move(arquivo, NOVO_NOME_);
+                            File.Delete(novoNome);
+                            File.Move(arquivo, novoNome);
                         }
                         Thread.Sleep(50);
                     }
@@ -205,7 +205,7 @@ namespace DCTFWebFilesRename
         public void conexaoBancoDados(string caminhoBD)
         {
             String dataSource = "localhost";
-            String datBase = @"D:\BD\CYTANO_LOCAL.FDB";
+            String database = @"D:\BD\CYTANO_LOCAL.FDB";
             string[] result = new string[0];
 
             // Accepts "host/port|path" or "host|port|path". "srv/3051|C:\bd\X.FDB" gives host srv
@@ -227,13 +227,13 @@ namespace DCTFWebFilesRename
                         porta = "3050";
                     }
 
-                    datBase = resultado[1];
+                    database = resultado[1];
                 }
                 else
                 {
                     dataSource = resultado[0];
                     porta = string.IsNullOrEmpty(resultado[1]) ? "3050" : resultado[1];
-                    datBase = resultado[2];
+                    database = resultado[2];
                 }
             }
             else
@@ -264,14 +264,14 @@ namespace DCTFWebFilesRename
                         dataSource = banco[0];
                         if (banco.Length == 1)
                         {
-                            datBase = banco[0];
+                            database = banco[0];
                         }
                         else
                         {
-                            datBase = banco[1];
+                            database = banco[1];
                             if (banco.Length > 2)
                             {
-                                datBase = string.Join("-", banco.Skip(1));
+                                database = string.Join("-", banco.Skip(1));
                             }
                         }
 
@@ -284,16 +284,16 @@ namespace DCTFWebFilesRename
                     }
                     else if (aux[0].Contains('-') && !aux[1].Contains(':'))
                     {
-                        datBase = aux[0].Split('-')[0];
+                        database = aux[0].Split('-')[0];
                     }
                     else if (aux[1].Contains('-'))
                     {
-                        datBase = aux[1].Split('-')[1];
+                        database = aux[1].Split('-')[1];
                     }
                     else
                     {
                         var aux2 = aux[1].Split(':');
-                        datBase = string.Join(":", aux2.Skip(1));
+                        database = string.Join(":", aux2.Skip(1));
                     }
 
                     if (dataSource.Length == 0)
@@ -306,14 +306,14 @@ namespace DCTFWebFilesRename
                     dataSource = banco[0];
                     if (banco.Length == 1)
                     {
-                        datBase = banco[0];
+                        database = banco[0];
                     }
                     else
                     {
-                        datBase = banco[1];
+                        database = banco[1];
                         if (banco.Length > 2)
                         {
-                            datBase = string.Join("-", banco.Skip(1));
+                            database = string.Join("-", banco.Skip(1));
                         }
                     }
 
@@ -327,7 +327,7 @@ namespace DCTFWebFilesRename
             }
 
             // Separators left on host or port by the parsing above are trimmed here.
-            string conectar = $"User=SYSDBA;Password={senhaBancoDados};Database={datBase};DataSource={dataSource.Trim('-').Trim(':').Trim('|')};Port={porta.Trim('-').Trim(':').Trim('|')};Dialect=3;Charset=NONE;Role=;Connection lifetime=15;Pooling=true;MinPoolSize=0;MaxPoolSize=50;Packet Size=8192;ServerType=0;";
+            string conectar = $"User=SYSDBA;Password={senhaBancoDados};Database={database};DataSource={dataSource.Trim('-').Trim(':').Trim('|')};Port={porta.Trim('-').Trim(':').Trim('|')};Dialect=3;Charset=NONE;Role=;Connection lifetime=15;Pooling=true;MinPoolSize=0;MaxPoolSize=50;Packet Size=8192;ServerType=0;";
             Connection = new Database(conectar, "FirebirdSql.Data.FirebirdClient");
         }
         
