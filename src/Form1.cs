@@ -130,7 +130,7 @@ namespace DCTFWebFilesRename
                 int renomeados = 0;
                 foreach (var arquivo in arquivos)
                 {
-                    status.Text =arquivo.ToString();
+                    status.Text = arquivo;
                     // Processing runs on the UI thread, so this lets the status label repaint for
                     // each file.
                     Application.DoEvents();
